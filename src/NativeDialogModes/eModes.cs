@@ -1,0 +1,10 @@
+/*
+ * Names the two display modes a native dialog can use.
+ */
+using UnityEngine;
+
+namespace NativeDialogModes {
+	public enum eModes {
+		WEBVIEW_DIALOG_MODE,
+		FAST_APP_SWITCH_SHARE_DIALOG}
+}
