@@ -94,8 +94,8 @@ public class ArrowScript : MonoBehaviour {
             // their stats and fishShotInARow all go back to zero.
             if (!atLeastOneKarpShotOrPowerUp)
             {
-                SaveData.SetInt("achievement_on_fire_0128", 0);
-                SaveData.SetInt("achievement_heating_up_0128", 0);
+                SaveData.SetInt("achievement_grp.on_fire_0128", 0);
+                SaveData.SetInt("achievement_grp.heating_up_0128", 0);
                 StatsManager.OnFire(0);
                 StatsManager.HeatingUp(0);
                 gameControllerScript.fishShotInARow = 0;

@@ -112,8 +112,8 @@ public class BuyBoatButton : MenuButtonScript
         int currencyType = 0;
         if (!currentBoat.purchased)
         {
-            // When Spend fails it reports the currency type through the out parameter, and that
-            // type picks which not-enough-coins menu is shown.
+            // When Spend fails it reports the coins still needed through the out parameter, which
+            // the not-enough-coins menu shows.
             if(VirtualCurrencyManager.Spend(currentBoat.price, out currencyType, 0))
             {
                 Inventory.Instance.BuyBoat(boatIndex);

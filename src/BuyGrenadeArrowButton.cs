@@ -1,6 +1,6 @@
 /*
  * Shop button that spends iPurchaseCost coins on a pack of five grenade arrows and refreshes the
- * owned count, or opens the not-enough-coins menu for the reported currency.
+ * owned count, or opens the not-enough-coins menu with the coins still needed.
  */
 using UnityEngine;
 

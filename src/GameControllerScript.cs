@@ -51,7 +51,7 @@ public class GameControllerScript : MonoBehaviour
 	private GameObject player;
 	private GameObject boat;
 	[HideInInspector]
-	public bool levelEnd = true;
+	public bool levelEnd = false;
 	
 	private bool gameOverShowing;
 	private bool bPlayFishFrenzyStartingSound;
@@ -222,7 +222,7 @@ public class GameControllerScript : MonoBehaviour
 	{
 		// Time.deltaTime = seconds since last frame
 		// At 60fps, this fish spawning equation will be called 60 times/second. A 0.01 chance will roll 0.01 * 60 = 0.6f, or 60% chance every second to trigger.
-		float spawnFish = 0.01f * (1 + boatController.fishJumpPercentIncrease / 100) + 0.0001f * (PlayerScriptInstance.fTimeElapsed);
+		float spawnFish = 0.01f * (1 + boatController.fishJumpPercentIncrease / 100f) + 0.0001f * (PlayerScriptInstance.fTimeElapsed);
 		if(fFrenzyTime > 0)
 			spawnFish += fFrenzyModifier;
 		
@@ -304,7 +304,7 @@ public class GameControllerScript : MonoBehaviour
 			FishControllerScript fish = fishInstances[0].GetComponent<FishControllerScript>();
 			if(fish != null)
 			{
-				float fXDir = fish.kamiKaziFish ? 1 : Utility.Split(UnityEngine.Random.Range(-1, 1), -1f, 1f);
+				float fXDir = fish.kamiKaziFish ? 1 : Split(UnityEngine.Random.Range(-1, 1), -1f, 1f);
 				
 				float fXForce;
 				if(fXDir < 0)

@@ -22,6 +22,7 @@ public class PlayerControllerScript : MonoBehaviour {
 
 		float fAngle = Mathf.Sin(Time.time * fBoatRockFrequency) * fBoatRockMagnitude;
 		transform.rotation = Quaternion.Euler(0, 0, fAngle);
+		BuildLevel();
 	}
 
 	void LateUpdate () {

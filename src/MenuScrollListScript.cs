@@ -1,0 +1,8 @@
+/*
+ * Marks a scrolling menu list; AchievementMenuScript holds one.
+ */
+using UnityEngine;
+
+public class MenuScrollListScript : MonoBehaviour
+{
+}
