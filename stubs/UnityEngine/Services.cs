@@ -63,10 +63,11 @@ namespace UnityEngine
 		public static void Vibrate() { Engine.VibrateCount++; }
 	}
 
+	/// <summary>The stand-in device: fixed figures, so runs repeat on any machine.</summary>
 	public static class SystemInfo
 	{
-		public static int processorCount { get { return Environment.ProcessorCount; } }
-		public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); } }
+		public static int processorCount { get { return 2; } }
+		public static int systemMemorySize { get { return 1024; } }
 	}
 
 	public static class PlayerPrefs
