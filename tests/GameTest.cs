@@ -33,6 +33,15 @@ public abstract class GameTest : IDisposable
 		Program.Tap(name);
 	}
 
+	// taps sOpen, sees sPanel shown, taps sClose, sees it hidden
+	protected static void OpensAndCloses(string sOpen, string sPanel, string sClose)
+	{
+		Tap(sOpen);
+		Assert.NotNull(GameObject.Find(sPanel));
+		Tap(sClose);
+		Assert.Null(GameObject.Find(sPanel));
+	}
+
 	protected static GameObject Find(string name)
 	{
 		return GameObject.Find(name);

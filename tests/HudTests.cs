@@ -90,14 +90,8 @@ public class HudTests : GameTest
 		Assert.Equal("1,234", Text("FishKilled"));
 		Assert.Equal(Utility.FormatNumberWithCommas((int)fDistance), Text("DistanceTraveled"));
 		Assert.Equal(Utility.FormatNumberWithCommas((int)GC.fScore), Text("CurrentScore"));
-		Tap("HudOptions");
-		Assert.NotNull(Find("OptionsPanel"));
-		Tap("OptionsBack");
-		Assert.Null(Find("OptionsPanel"));
-		Tap("HudAchievements");
-		Assert.NotNull(Find("AchievementsPanel"));
-		Tap("AchievementsClose");
-		Assert.Null(Find("AchievementsPanel"));
+		OpensAndCloses("HudOptions", "OptionsPanel", "OptionsBack");
+		OpensAndCloses("HudAchievements", "AchievementsPanel", "AchievementsClose");
 		Tap("Resume");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Null(Find("PausePanel"));

@@ -100,10 +100,7 @@ public class MenuTests : GameTest
 		Assert.Equal(1f, sample.audio.volume, 3);
 		Tap("Vibrate");
 		Assert.False(SaveData.GetBool("vibrate_when_hit", true));
-		Tap("Credits");
-		Assert.NotNull(Find("CreditsPanel"));
-		Tap("CloseCredits");
-		Assert.Null(Find("CreditsPanel"));
+		OpensAndCloses("Credits", "CreditsPanel", "CloseCredits");
 		Tap("OptionsBack");
 		Assert.Null(Find("OptionsPanel"));
 		Assert.Equal(1f, SaveData.GetFloat("SoundEffectsVolume"), 3);
@@ -176,14 +173,8 @@ public class MenuTests : GameTest
 		Assert.All(signs(), Assert.True);
 		Tap("EnterBaitShop");
 		Assert.NotNull(Find("BaitShopInterior"));
-		Tap("Boats");
-		Assert.NotNull(Find("BuyBoatsPanel"));
-		Tap("CloseBoats");
-		Assert.Null(Find("BuyBoatsPanel"));
-		Tap("PersonalBest");
-		Assert.NotNull(Find("PersonalBestPanel"));
-		Tap("ClosePersonalBest");
-		Assert.Null(Find("PersonalBestPanel"));
+		OpensAndCloses("Boats", "BuyBoatsPanel", "CloseBoats");
+		OpensAndCloses("PersonalBest", "PersonalBestPanel", "ClosePersonalBest");
 		Tap("ExitBaitShop");
 		Assert.Null(Find("BaitShopInterior"));
 	}
