@@ -3,7 +3,6 @@
  * pending reminder with the same text.
  */
 using UnityEngine;
-using System.Collections.Generic;
 
 public class NotificationManager
 {
@@ -21,7 +20,7 @@ public class NotificationManager
 
 	public void ScheduleOrUpdateNotification(string sMessage, float fDelayDays)
 	{
-		foreach (LocalNotification scheduled in new List<LocalNotification>(NotificationServices.scheduledLocalNotifications))
+		foreach (LocalNotification scheduled in NotificationServices.scheduledLocalNotifications)
 		{
 			if (scheduled.alertBody == sMessage)
 				NotificationServices.CancelLocalNotification(scheduled);

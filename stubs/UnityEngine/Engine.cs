@@ -182,14 +182,7 @@ namespace UnityEngine
 		static void Broadcast(string name, bool startedOnly = true, params object[] args)
 		{
 			foreach (GameObject go in Snapshot())
-			{
-				if (go.destroyed || !go.activeInHierarchy) continue;
-				foreach (Component c in go.components.ToArray())
-				{
-					MonoBehaviour mb = c as MonoBehaviour;
-					if (!ReferenceEquals(mb, null) && mb.isOn && !mb.destroyed && (mb.started || !startedOnly)) Call(mb, name, args);
-				}
-			}
+				if (!go.destroyed && go.activeInHierarchy) SendTo(go, name, startedOnly, args);
 		}
 
 		static void StartPending()
@@ -291,23 +284,24 @@ namespace UnityEngine
 				if (!a || !b) continue;
 				if (a.isTrigger || b.isTrigger)
 				{
-					SendTo(a.gameObject, "OnTriggerEnter2D", b);
-					SendTo(b.gameObject, "OnTriggerEnter2D", a);
+					SendTo(a.gameObject, "OnTriggerEnter2D", false, b);
+					SendTo(b.gameObject, "OnTriggerEnter2D", false, a);
 				}
 				else
 				{
-					SendTo(a.gameObject, "OnCollisionEnter2D", new Collision2D { collider = b });
-					SendTo(b.gameObject, "OnCollisionEnter2D", new Collision2D { collider = a });
+					SendTo(a.gameObject, "OnCollisionEnter2D", false, new Collision2D { collider = b });
+					SendTo(b.gameObject, "OnCollisionEnter2D", false, new Collision2D { collider = a });
 				}
 			}
 		}
 
-		static void SendTo(GameObject go, string name, object arg)
+		/// <summary>Calls a message on the object's enabled scripts (with startedOnly, those whose Start has run).</summary>
+		static void SendTo(GameObject go, string name, bool startedOnly, params object[] args)
 		{
 			foreach (Component c in go.components.ToArray())
 			{
 				MonoBehaviour mb = c as MonoBehaviour;
-				if (!ReferenceEquals(mb, null) && mb.isOn && !mb.destroyed) Call(mb, name, arg);
+				if (!ReferenceEquals(mb, null) && mb.isOn && !mb.destroyed && (mb.started || !startedOnly)) Call(mb, name, args);
 			}
 		}
 
