@@ -169,6 +169,7 @@ public static class Levels
 
 		GameControllerScript gc = Make.Obj("GameController", null).AddComponent<GameControllerScript>();
 		gc.fPlayTime = 60f;
+		gc.levelEnd = false;
 		gc.soundController = sound;
 		gc.gameCamera = cam;
 
@@ -201,7 +202,10 @@ public static class Levels
 			pc.backgrounds.Add(bg.transform);
 		}
 
-		GameObject end = Make.Obj("LevelEnd", null, new Vector3(100000, 0, 0));
+		// the level's end, its near edge 280 units out: a 60 s round with the Airboat (5 a second, 300
+		// units) reaches it, while the Jon Boat (3 a second, about 240 units in its longest rounds with
+		// their time bonuses) ends by the timer before it
+		GameObject end = Make.Obj("LevelEnd", null, new Vector3(300, 0, 0));
 		end.AddComponent<LevelEndScript>();
 		Make.Circle(end, 20f, true);
 	}

@@ -51,7 +51,7 @@ public class GameControllerScript : MonoBehaviour
 	private GameObject player;
 	private GameObject boat;
 	[HideInInspector]
-	public bool levelEnd = false;
+	public bool levelEnd = true;
 	
 	private bool gameOverShowing;
 	private bool bPlayFishFrenzyStartingSound;
@@ -115,7 +115,7 @@ public class GameControllerScript : MonoBehaviour
 		if(levelEnd)
 			gameCamera.GetComponent<AudioSource>().volume = 0f;
 		
-		if(levelEnd)
+		if(levelEnd && gameOverShowing)
 			return;
 		
 		SpawnFish();

@@ -90,14 +90,14 @@ public class RoundTests : GameTest
 	[Fact]
 	public void RoundSailsAtTheBoatSpeedUntilTheTimerEndsIt()
 	{
-		Play(2);
+		Play(0);
 		Assert.Equal(60, Application.targetFrameRate);
 		Engine.RunSeconds(10f);
-		Assert.Equal(5f, Player.rigidbody2D.velocity.x);
-		Assert.InRange(Gc.fDistance, 49.5f, 50.5f);
+		Assert.Equal(3f, Player.rigidbody2D.velocity.x);
+		Assert.InRange(Gc.fDistance, 29.5f, 30.5f);
 		Assert.Equal(Gc.fDistance * 10, Gc.fScore, 1);
-		Assert.InRange(int.Parse(Text("DistanceTraveled")), 49, 50);
-		Assert.InRange(int.Parse(Text("CurrentScore")), 490, 500);
+		Assert.InRange(int.Parse(Text("DistanceTraveled")), 29, 30);
+		Assert.InRange(int.Parse(Text("CurrentScore")), 290, 300);
 		Assert.Equal(1f - Time.time / 60, Timer.fTargetRatio, 3);
 		Assert.Null(Find("GameOverPanel"));
 		Engine.RunSeconds(50.1f);
@@ -105,6 +105,22 @@ public class RoundTests : GameTest
 		Assert.Equal("Distance: " + (int)Gc.fDistance + " m", Text("GameOverPanel/GotDistance"));
 		Engine.Frame();
 		Assert.Equal(0f, Player.rigidbody2D.velocity.x);
+	}
+
+	[Fact]
+	public void FastestBoatSailsToTheLevelEndWhichShowsGameOver()
+	{
+		Play(2);
+		Calm();
+		Engine.RunSeconds(50f);
+		Assert.False(Gc.levelEnd);
+		Engine.RunSeconds(8f);
+		Assert.True(Gc.levelEnd);
+		Assert.True(Timer.fTargetRatio > 0);
+		Assert.Equal("Distance: " + (int)Gc.fDistance + " m", Text("GameOverPanel/GotDistance"));
+		Assert.InRange(Gc.fDistance, 270f, 290f);
+		Tap("ReturnToBaitShop");
+		Assert.Equal("BaitShop", Application.loadedLevelName);
 	}
 
 	[Fact]
