@@ -220,6 +220,7 @@ public class BaitShopScript : MonoBehaviour
 			else if (OptionsPanel.gameObject.activeSelf)
 			{
 				OptionsPanel.gameObject.SetActive(false);
+				optionsPanelScript.optionsShowing = false;
 			}
 			else if (AchievementsPanel.gameObject.activeSelf)
 			{

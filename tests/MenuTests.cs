@@ -247,6 +247,7 @@ public class MenuTests : GameTest
 			if (i < order.Length)
 				Esc();
 		}
+		Assert.Equal(0.25f, Shop.audioSource.volume);
 		Esc();
 		Assert.True(Shop.ExitGamePanel.gameObject.activeSelf);
 	}
