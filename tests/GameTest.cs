@@ -42,6 +42,12 @@ public abstract class GameTest : IDisposable
 		Assert.Null(GameObject.Find(sPanel));
 	}
 
+	protected static void Esc()
+	{
+		Engine.PressKey(KeyCode.Escape);
+		Engine.Frame();
+	}
+
 	protected static GameObject Find(string name)
 	{
 		return GameObject.Find(name);

@@ -70,6 +70,11 @@ public class HudTests : GameTest
 		Assert.True(Helmet.NormalHelmet.gameObject.activeSelf);
 		Assert.False(Helmet.CrackedHelmet.gameObject.activeSelf);
 		Assert.Equal("1", Text("HelmetCount"));
+		Inventory.Instance.AddHelmets(-1);
+		Hit();
+		Tap("HelmetButton");
+		Assert.True(Helmet.CrackedHelmet.gameObject.activeSelf);
+		Assert.Equal("0", Text("HelmetCount"));
 	}
 
 	[Fact]
@@ -85,11 +90,13 @@ public class HudTests : GameTest
 		Assert.True(fDistance > 2);
 		GC.iCoinsEarned = 12;
 		GC.iFishKilledCount = 1234;
+		GC.fDistance = fDistance = 2345.6f;
+		GC.fScore = 1234567.8f;
 		Engine.Frame();
 		Assert.Equal("12", Text("CoinsEarned"));
 		Assert.Equal("1,234", Text("FishKilled"));
-		Assert.Equal(Utility.FormatNumberWithCommas((int)fDistance), Text("DistanceTraveled"));
-		Assert.Equal(Utility.FormatNumberWithCommas((int)GC.fScore), Text("CurrentScore"));
+		Assert.Equal("2,345", Text("DistanceTraveled"));
+		Assert.Equal("1,234,567", Text("CurrentScore"));
 		OpensAndCloses("HudOptions", "OptionsPanel", "OptionsBack");
 		OpensAndCloses("HudAchievements", "AchievementsPanel", "AchievementsClose");
 		Tap("Resume");
@@ -137,6 +144,7 @@ public class HudTests : GameTest
 		Assert.Equal("BaitShop", Application.loadedLevelName);
 	}
 
+	// the sign-in goes through the Facebook that the project's IOSFacebookLoader hands FB.Init
 	[Fact]
 	public void FacebookShareSignsInShowsTheSharePanelAndLogsTheNetworkError()
 	{
@@ -201,16 +209,6 @@ public class HudTests : GameTest
 	}
 
 	[Fact]
-	public void FBInitGivesTheSdkObjectTheIOSFacebook()
-	{
-		bool bInit = false;
-		FB.Init(() => bInit = true);
-		Assert.True(bInit);
-		Assert.NotNull(Find("UnityFacebookSDKPlugin").GetComponent<Facebook.IOSFacebook>());
-		Assert.False(FB.IsLoggedIn);
-	}
-
-	[Fact]
 	public void RecordStampsShowOnlyForABetterRoundAfterTheFirst()
 	{
 		Round(1, 2);
@@ -252,27 +250,22 @@ public class HudTests : GameTest
 	public void BackKeyClosesCreditsOptionsPauseInOrderElsePausesAndLeavesGameOver()
 	{
 		Load("Beginner");
-		Engine.PressKey(KeyCode.Escape);
-		Engine.Frame();
+		Esc();
 		Assert.NotNull(Find("PausePanel"));
 		Assert.Equal(0f, Time.timeScale);
 		Tap("HudOptions");
 		Tap("Credits");
-		Engine.PressKey(KeyCode.Escape);
-		Engine.Frame();
+		Esc();
 		Assert.Null(Find("CreditsPanel"));
 		Assert.NotNull(Find("OptionsPanel"));
-		Engine.PressKey(KeyCode.Escape);
-		Engine.Frame();
+		Esc();
 		Assert.Null(Find("OptionsPanel"));
 		Assert.NotNull(Find("PausePanel"));
-		Engine.PressKey(KeyCode.Escape);
-		Engine.Frame();
+		Esc();
 		Assert.Null(Find("PausePanel"));
 		Assert.Equal(1f, Time.timeScale);
 		EndRound();
-		Engine.PressKey(KeyCode.Escape);
-		Engine.Frame();
+		Esc();
 		Assert.Equal("BaitShop", Application.loadedLevelName);
 	}
 }

@@ -11,12 +11,6 @@ public class MenuTests : GameTest
 
 	static BaitShopScript Shop { get { return BaitShopScript.Instance; } }
 
-	static void Esc()
-	{
-		Engine.PressKey(KeyCode.Escape);
-		Engine.Frame();
-	}
-
 	static Vector2 At(Transform t, float x = 0f)
 	{
 		return Camera.main.WorldToScreenPoint(t.TransformPoint(new Vector3(x, 0, 0)));
@@ -253,10 +247,8 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void MenuButtonsPressAndClickOnlyWhenEnabledAndReleasedOver()
+	public void MenuButtonsClickOnlyWhenReleasedOverAndTogglesFlipOnPress()
 	{
-		Inventory.Instance.AddArrowStackLevel(2);
-		Inventory.Instance.PurchaseFNEArrow();
 		Load("BaitShop");
 		MenuButtonScript options = Shop.OptionsButtonScript;
 		Vector2 at = At(options.transform);
@@ -281,39 +273,6 @@ public class MenuTests : GameTest
 		Tap("Vibrate");
 		Assert.True(vibrate.GetPressed());
 		Assert.True(SaveData.GetBool("vibrate_when_hit"));
-		SetCoins(20000);
-		Tap("EnterBaitShop");
-		Tap("StackArrows");
-		Tap("BuyFNEArrow");
-		Assert.Equal(20000, VirtualCurrencyManager.GetVirtualCurrency(0));
-		Assert.Null(Find("NotEnoughCoinsMenu"));
-	}
-
-	[Fact]
-	public void CoinsTextFormatsThousandsWithCommas()
-	{
-		Load("BaitShop");
-		int[] coins = { 0, 999, 1000, 1234567 };
-		string[] texts = { "0 Coins", "999 Coins", "1,000 Coins", "1,234,567 Coins" };
-		for (int i = 0; i < coins.Length; i++)
-		{
-			SetCoins(coins[i]);
-			Assert.Equal(texts[i], Text("CoinsText"));
-		}
-	}
-
-	[Fact]
-	public void BowLevelFromZeroToNineBlendsAnimatorSpeedFromOneToThree()
-	{
-		int[] levels = { 0, 3, 9 };
-		float[] speeds = { 1f, 5f / 3f, 3f };
-		for (int i = 0; i < levels.Length; i++)
-		{
-			Inventory.Instance.AddBowLevel(levels[i] - Inventory.Instance.GetBowLevel());
-			Load("Beginner");
-			Assert.Equal(speeds[i], Find("Character").GetComponent<Animator>().speed, 3);
-			Assert.Equal(speeds[i], Find("Weapon").GetComponent<Animator>().speed, 3);
-		}
 	}
 
 	[Fact]

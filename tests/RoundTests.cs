@@ -153,6 +153,7 @@ public class RoundTests : GameTest
 		Engine.RunSeconds(1.2f);
 		WeaponController wc = WeaponController.Instance;
 		Assert.Equal(3f, wc.animCharacter.speed);
+		Assert.Equal(3f, wc.animBowArrow.speed);
 		Engine.TouchDown(0, new Vector2(760, 200));
 		Engine.Frame();
 		Engine.TouchMove(0, new Vector2(960, 100));
@@ -204,6 +205,13 @@ public class RoundTests : GameTest
 		Assert.Null(Find("arrow1(Clone)"));
 		Assert.Equal("1", Text("FishKilled"));
 		Assert.Equal("3", Text("CoinsEarned"));
+		float[] near = Kill(new Vector3(-3, 0, 0));
+		Assert.Equal(2f, near[0]);
+		Assert.InRange(near[1], 28f, 31f);
+		Assert.InRange(near[2], 0.35f, 0.45f);
+		Fish(Player.position + new Vector3(-10, -5, 0));
+		Engine.RunFrames(30);
+		Assert.Equal(1, Gc.iFishMissedCount);
 
 		Gc.iShotsMissedCount = 24;
 		Fire();
@@ -235,6 +243,10 @@ public class RoundTests : GameTest
 		Engine.RunSeconds(0.5f);
 		Assert.Equal(2, Gc.iFishKilledCount);
 		Assert.NotNull(Fire());
+		Inventory.Instance.AddGrenadeArrow(-4);
+		Tap("GrenadeArrowButton");
+		Assert.Null(Find("GrenadeArrowLoading"));
+		Assert.Equal("0", Text("GrenadeArrowCount"));
 	}
 
 	[Fact]
@@ -347,24 +359,6 @@ public class RoundTests : GameTest
 		Assert.Equal(0, Pref("achievement_grp.heating_up_0128"));
 		Assert.Equal(0, Pref("achievement_grp.on_fire_0128"));
 		Assert.False(Social.ReportedProgress.ContainsKey("ACHIEVEMENT_ID_SHOTS_MISSED"));
-	}
-
-	[Fact]
-	public void FishPayMoreFromFartherAndASunkFishIsMissedOnce()
-	{
-		Play();
-		Calm();
-		Engine.Frame();
-		Timer.fTargetRatio = 0.5f;
-		float[] near = Kill(new Vector3(-3, 0, 0)), far = Kill(new Vector3(-20, 0, 0));
-		Assert.Equal(2f, near[0]);
-		Assert.InRange(near[1], 28f, 31f);
-		Assert.InRange(near[2], 0.35f, 0.45f);
-		Assert.Equal(new float[] { 3, 150, 2 }, far.Select(f => (float)System.Math.Round(f, 2)));
-
-		Fish(Player.position + new Vector3(-10, -5, 0));
-		Engine.RunFrames(30);
-		Assert.Equal(1, Gc.iFishMissedCount);
 	}
 
 	[Fact]

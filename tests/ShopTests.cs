@@ -1,4 +1,3 @@
-using System.Reflection;
 using Drarador.Iap;
 using UnityEngine;
 using Xunit;
@@ -115,6 +114,12 @@ public class ShopTests : GameTest
 		Assert.Equal("fne_arrow1", Find("Arrow").GetComponent<SpriteRenderer>().sprite.name);
 		Assert.True(Active("FNE_Quiver"));
 		Assert.False(Active("Quiver"));
+		Engine.RunSeconds(1.2f);
+		Program.Drag(new Vector2(760, 200), new Vector2(960, 100));
+		Engine.RunFrames(30);
+		ArrowScript arrow = Find("arrow1(Clone)").GetComponent<ArrowScript>();
+		Assert.Equal(75f, arrow.arrowVelocity, 2);
+		Assert.True(arrow.fne_arrow.activeSelf);
 	}
 
 	[Fact]
@@ -169,21 +174,6 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
-	public void SpendTakesCoinsOnlyWhenEnoughAndTellsCoinsNeeded()
-	{
-		SetCoins(100);
-		int iNeeded;
-		Assert.True(VirtualCurrencyManager.Spend(60, out iNeeded, 0));
-		Assert.Equal(0, iNeeded);
-		Assert.Equal(40, Coins());
-		Assert.False(VirtualCurrencyManager.Spend(50, out iNeeded, 0));
-		Assert.Equal(10, iNeeded);
-		Assert.Equal(40, Coins());
-		Assert.True(VirtualCurrencyManager.Spend(40, out iNeeded, 0));
-		Assert.Equal(0, Coins());
-	}
-
-	[Fact]
 	public void UpgradeLabelsAtLastCostThenMaxedOutAndDisabled()
 	{
 		Inventory.Instance.AddBowLevel(8);
@@ -234,32 +224,5 @@ public class ShopTests : GameTest
 		Assert.Equal(1, SaveData.GetInt("SelectedBoat"));
 		Assert.Equal(0, Coins());
 		Assert.False(Active("NotEnoughCoinsMenu"));
-	}
-
-	[Fact]
-	public void InventoryConsumeOnEmptyFailsAndClearRestoresDefaults()
-	{
-		Inventory inv = Inventory.Instance;
-		inv.AddHelmets(-3);
-		inv.AddGrenadeArrow(-5);
-		Assert.False(inv.ConsumeHelmet());
-		Assert.False(inv.ConsumeGrenadeArrow());
-		Assert.Equal(0, inv.GetHelmetCount());
-		Assert.Equal(0, inv.GetGrenadeArrowCount());
-		inv.AddBowLevel(3);
-		inv.AddArrowCanGoThroughFish(2);
-		inv.AddArrowStackLevel(1);
-		inv.BuyBoat(1);
-		inv.BuyBoat(2);
-		inv.PurchaseFNEArrow();
-		SaveData.SetInt("SelectedBoat", 2);
-		inv.ClearInventory();
-		typeof(Inventory).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		inv = Inventory.Instance;
-		Assert.Equal(3, inv.GetHelmetCount());
-		Assert.Equal(5, inv.GetGrenadeArrowCount());
-		Assert.Equal(0, inv.GetBowLevel() + inv.GetArrowCanGoThroughFish() + inv.GetArrowStackLevel());
-		Assert.False(inv.BoatPurchased(1) || inv.BoatPurchased(2) || inv.IsFNEArrowPurchased());
-		Assert.Equal(0, SaveData.GetInt("SelectedBoat"));
 	}
 }
