@@ -1,6 +1,6 @@
 /*
- * Sign-in, achievements and leaderboards through Unity's Social API. A report made before the user
- * is signed in asks for sign-in first and is sent once it succeeds.
+ * Sign-in, achievements and leaderboards through Unity's Social API. Reports go straight to
+ * Social.ReportProgress and Social.ReportScore, which log whether each was accepted.
  */
 using UnityEngine;
 using UnityEngine.SocialPlatforms.GameCenter;
@@ -32,34 +32,16 @@ public class GameCenterManager
 
 	public void ReportAchievementProgress(string sAchievementId, float fPercent)
 	{
-		ReportWhenAuthenticated("achievement " + sAchievementId, () =>
-			Social.ReportProgress(sAchievementId, fPercent, bSuccess => Debug.Log("Reported achievement " + sAchievementId + " " + fPercent + "%: " + bSuccess)));
+		Social.ReportProgress(sAchievementId, fPercent, bSuccess => Debug.Log("Reported achievement " + sAchievementId + " " + fPercent + "%: " + bSuccess));
 	}
 
 	public void ReportLeaderboardScore(string sLeaderboardId, int iScore)
 	{
-		ReportWhenAuthenticated("leaderboard " + sLeaderboardId, () =>
-			Social.ReportScore(iScore, sLeaderboardId, bSuccess => Debug.Log("Reported score " + iScore + " to " + sLeaderboardId + ": " + bSuccess)));
+		Social.ReportScore(iScore, sLeaderboardId, bSuccess => Debug.Log("Reported score " + iScore + " to " + sLeaderboardId + ": " + bSuccess));
 	}
 
 	public void ResetAchievements()
 	{
 		GameCenterPlatform.ResetAllAchievements(bSuccess => Debug.Log("Reset achievements: " + bSuccess));
-	}
-
-	void ReportWhenAuthenticated(string sWhat, System.Action report)
-	{
-		if (IsUserAuthenticated())
-		{
-			report();
-			return;
-		}
-		Social.localUser.Authenticate(bSuccess =>
-		{
-			if (bSuccess)
-				report();
-			else
-				Debug.Log("Not signed in to the game service, " + sWhat + " not reported");
-		});
 	}
 }

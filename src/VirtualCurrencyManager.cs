@@ -8,8 +8,6 @@ public static class VirtualCurrencyManager
 {
 	public class ValueChangedInfo
 	{
-		public int iType;
-		public int iOldVal;
 		public int iNewVal;
 	}
 
@@ -18,7 +16,6 @@ public static class VirtualCurrencyManager
 	public static event ValueChangedHandler OnValueChanged;
 
 	private const string CURRENCY_PREF = "VirtualCurrency";
-	private const int CURRENCY_TYPE_COUNT = 1;
 
 	public static int GetVirtualCurrency(int iType)
 	{
@@ -47,31 +44,26 @@ public static class VirtualCurrencyManager
 
 	public static void ClearCurrencies()
 	{
-		for (int iType = 0; iType < CURRENCY_TYPE_COUNT; iType++)
-			SetVirtualCurrency(0, iType);
+		SetVirtualCurrency(0, 0);
 	}
 
 	// Raises OnValueChanged with the current balance, for a listener that has just subscribed.
 	public static void ReportChanged(int iType)
 	{
-		int iValue = GetVirtualCurrency(iType);
-		RaiseValueChanged(iType, iValue, iValue);
+		RaiseValueChanged(GetVirtualCurrency(iType));
 	}
 
 	static void SetVirtualCurrency(int iValue, int iType)
 	{
-		int iOldValue = GetVirtualCurrency(iType);
 		SaveData.SetInt(CURRENCY_PREF + iType, iValue);
-		RaiseValueChanged(iType, iOldValue, iValue);
+		RaiseValueChanged(iValue);
 	}
 
-	static void RaiseValueChanged(int iType, int iOldValue, int iNewValue)
+	static void RaiseValueChanged(int iNewValue)
 	{
 		if (OnValueChanged == null)
 			return;
 		ValueChangedInfo info = new ValueChangedInfo();
-		info.iType = iType;
-		info.iOldVal = iOldValue;
 		info.iNewVal = iNewValue;
 		OnValueChanged(info);
 	}
