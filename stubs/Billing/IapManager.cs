@@ -14,12 +14,6 @@ namespace Drarador.Iap
 		private static string[] nonConsumableIds = new string[0];
 		private static string[] consumableIds = new string[0];
 		private static List<PurchaseCallbackHandler> handlers = new List<PurchaseCallbackHandler>();
-		private static bool bCallbacksRegistered = false;
-
-		public static bool CallbacksRegistered
-		{
-			get { return bCallbacksRegistered; }
-		}
 
 		public static void SetProductIdentifiers(string[] nonConsumables, string[] consumables)
 		{
@@ -67,14 +61,13 @@ namespace Drarador.Iap
 		{
 		}
 
+		// the stand-in store answers the handlers that are enabled (see PurchaseCallbackHandler): nothing to register
 		public static void RegisterCallbacks()
 		{
-			bCallbacksRegistered = true;
 		}
 
 		public static void UnregisterCallbacks()
 		{
-			bCallbacksRegistered = false;
 		}
 
 		internal static void AddHandler(PurchaseCallbackHandler handler)

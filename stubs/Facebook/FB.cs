@@ -1,4 +1,4 @@
-// Stand-in for the Facebook SDK: the static FB facade, its results and callback delegates.
+// Stand-in for the Facebook SDK: the static FB facade and the result it hands to callbacks.
 // FB.Init loads the project's platform loader (a subclass of FB.CompiledFacebookLoader) and
 // goes through the IFacebook it hands over. No network.
 using System;
@@ -6,20 +6,16 @@ using System.Reflection;
 using UnityEngine;
 using Facebook;
 
-public delegate void InitDelegate();
-
-public delegate void FacebookDelegate(FBResult result);
-
 public class FBResult
 {
-	public FBResult(string text, string error = null)
+	public FBResult(string text)
 	{
 		Text = text;
-		Error = error;
 	}
 
 	public string Text { get; private set; }
-	public string Error { get; private set; }
+	// the stand-in's calls never fail
+	public string Error { get { return null; } }
 }
 
 public static class FB
@@ -53,18 +49,18 @@ public static class FB
 		get { return Current != null ? Current.AccessToken : ""; }
 	}
 
-	public static void Init(InitDelegate onInitComplete)
+	public static void Init(Action onInitComplete)
 	{
 		if (Current != null)
 		{
-			Debug.LogWarning("FB.Init() has already been called. You only need to call this once.");
+			Debug.LogWarning("FB.Init: the Facebook stand-in is set up already, so this second call does nothing.");
 			return;
 		}
 
 		Type loaderType = FindLoaderType();
 		if (loaderType == null)
 		{
-			Debug.LogError("FB.Init(): no Facebook loader found for this platform.");
+			Debug.LogError("FB.Init: the project has no Facebook loader to set the stand-in up with.");
 			return;
 		}
 
@@ -74,7 +70,7 @@ public static class FB
 		UnityEngine.Object.Destroy(loader);
 		if (fb == null)
 		{
-			Debug.LogError("FB.Init(): the Facebook loader gave no Facebook.");
+			Debug.LogError("FB.Init: the project's Facebook loader handed over nothing.");
 			return;
 		}
 
@@ -82,11 +78,11 @@ public static class FB
 		fb.Init(onInitComplete);
 	}
 
-	public static void Login(string scope = "", FacebookDelegate callback = null)
+	public static void Login(string scope, Action<FBResult> callback)
 	{
 		if (Current == null)
 		{
-			Debug.LogError("FB.Login() called before FB.Init().");
+			Debug.LogError("FB.Login: the Facebook stand-in is not set up; call FB.Init first.");
 			return;
 		}
 		Current.Login(scope, callback);

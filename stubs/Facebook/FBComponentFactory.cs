@@ -1,34 +1,26 @@
-// Stand-in for the Facebook SDK: keeps the SDK's one GameObject and its components.
+// Stand-in for the Facebook SDK: one GameObject of the stand-in's own, kept across level loads,
+// that carries the stand-in's components.
 using UnityEngine;
 
 namespace Facebook
 {
 	public static class FBComponentFactory
 	{
-		public const string gameObjectName = "UnityFacebookSDKPlugin";
+		private const string sHolderName = "FacebookStandIn";
 
-		private static GameObject facebookGameObject;
+		private static GameObject holder;
 
-		private static GameObject FacebookGameObject
-		{
-			get
-			{
-				if (facebookGameObject == null)
-				{
-					facebookGameObject = new GameObject(gameObjectName);
-					Object.DontDestroyOnLoad(facebookGameObject);
-				}
-				return facebookGameObject;
-			}
-		}
-
-		// the component T of the SDK's GameObject, added on first use
+		// the holder's component T, added on first use (the holder too is made on first use)
 		public static T GetComponent<T>() where T : MonoBehaviour
 		{
-			GameObject go = FacebookGameObject;
-			T component = go.GetComponent<T>();
+			if (holder == null)
+			{
+				holder = new GameObject(sHolderName);
+				Object.DontDestroyOnLoad(holder);
+			}
+			T component = holder.GetComponent<T>();
 			if (component == null)
-				component = go.AddComponent<T>();
+				component = holder.AddComponent<T>();
 			return component;
 		}
 	}

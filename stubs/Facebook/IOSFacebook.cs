@@ -1,12 +1,12 @@
-// Stand-in for the Facebook SDK: the platform's sign-in. It signs a stand-in user in at once
-// and gives a stand-in access token; no network.
+// Stand-in for the Facebook SDK: the platform's sign-in. It signs in at once, with no network,
+// and gives a stand-in access token.
+using System;
 using UnityEngine;
 
 namespace Facebook
 {
 	public class IOSFacebook : MonoBehaviour, IFacebook
 	{
-		public const string sStandInUserId = "100000000000001";
 		public const string sStandInAccessToken = "STANDIN-ACCESS-TOKEN";
 
 		private bool bLoggedIn = false;
@@ -21,18 +21,17 @@ namespace Facebook
 			get { return bLoggedIn ? sStandInAccessToken : ""; }
 		}
 
-		public void Init(InitDelegate onInitComplete)
+		public void Init(Action onInitComplete)
 		{
 			if (onInitComplete != null)
 				onInitComplete();
 		}
 
-		public void Login(string scope, FacebookDelegate callback)
+		public void Login(string scope, Action<FBResult> callback)
 		{
 			bLoggedIn = true;
-			string text = "{\"is_logged_in\":true,\"user_id\":\"" + sStandInUserId + "\",\"access_token\":\"" + sStandInAccessToken + "\"}";
 			if (callback != null)
-				callback(new FBResult(text));
+				callback(new FBResult("Signed in to the Facebook stand-in."));
 		}
 	}
 }

@@ -3,8 +3,6 @@
 // and particles are plain data with no rendering or sound output; WWW has no network.
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.IO.Compression;
 
 namespace UnityEngine
 {
@@ -18,7 +16,6 @@ namespace UnityEngine
 		public Vector2 velocity;
 		public float mass = 1f;
 		public float gravityScale = 1f;
-		public bool isKinematic;
 		Vector2 force;
 
 		/// <summary>Unity's default force mode: the force acts over the next fixed step.</summary>
@@ -26,7 +23,6 @@ namespace UnityEngine
 
 		internal void Step(float dt)
 		{
-			if (isKinematic) { force = Vector2.zero; return; }
 			float m = Math.Max(mass, 0.0001f);
 			velocity += (Physics2D.gravity * gravityScale + force / m) * dt;
 			force = Vector2.zero;
@@ -64,14 +60,11 @@ namespace UnityEngine
 	public sealed class CircleCollider2D : Collider2D
 	{
 		public float radius = 0.5f;
-		public Vector2 center;
 
 		internal override float WorldRadius
 		{
 			get { Vector3 s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y)); }
 		}
-
-		internal override Vector2 WorldCenter { get { return transform.TransformPoint(center); } }
 	}
 
 	public sealed class Collision2D
@@ -83,14 +76,12 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
 
 	public sealed class BoxCollider : Collider
 	{
 		public Vector3 size = Vector3.one;
-		public Vector3 center;
 
 		/// <summary>The world box from the position and the scale; rotation is left out.</summary>
 		public override Bounds bounds
@@ -98,7 +89,7 @@ namespace UnityEngine
 			get
 			{
 				Vector3 s = transform.lossyScale;
-				return new Bounds(transform.TransformPoint(center), new Vector3(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y), Math.Abs(size.z * s.z)));
+				return new Bounds(transform.position, new Vector3(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y), Math.Abs(size.z * s.z)));
 			}
 		}
 	}
@@ -147,10 +138,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>A blank clip: the sounds are missing art.</summary>
-	public sealed class AudioClip : Object
-	{
-		public float length { get { return 0f; } }
-	}
+	public sealed class AudioClip : Object { }
 
 	/// <summary>Plays nothing: a blank clip ends at once.</summary>
 	public sealed class AudioSource : Behaviour
@@ -160,7 +148,6 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool isPlaying { get { return false; } }
 		public void Play() { }
-		public void Stop() { }
 		public void PlayOneShot(AudioClip oneShot) { }
 	}
 
@@ -261,7 +248,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum TextureFormat { RGB24 = 3 }
 
 	/// <summary>A blank picture: there is no rendered screen to read.</summary>
 	public sealed class Texture2D : Object
@@ -277,45 +264,8 @@ namespace UnityEngine
 		public void ReadPixels(Rect source, int destX, int destY) { }
 		public void Apply() { }
 
-		/// <summary>A PNG of the blank (black) picture.</summary>
-		public byte[] EncodeToPNG()
-		{
-			MemoryStream raw = new MemoryStream();
-			using (ZLibStream z = new ZLibStream(raw, CompressionLevel.Fastest, true))
-				for (int y = 0; y < height; y++) z.Write(new byte[1 + width * 3], 0, 1 + width * 3);
-			MemoryStream png = new MemoryStream();
-			png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
-			byte[] header = new byte[13];
-			BigEndian(header, 0, width);
-			BigEndian(header, 4, height);
-			header[8] = 8;
-			header[9] = 2;
-			Chunk(png, "IHDR", header);
-			Chunk(png, "IDAT", raw.ToArray());
-			Chunk(png, "IEND", new byte[0]);
-			return png.ToArray();
-		}
-
-		static void BigEndian(byte[] b, int at, int v)
-		{
-			b[at] = (byte)(v >> 24); b[at + 1] = (byte)(v >> 16); b[at + 2] = (byte)(v >> 8); b[at + 3] = (byte)v;
-		}
-
-		static void Chunk(Stream s, string type, byte[] data)
-		{
-			byte[] b = new byte[12 + data.Length];
-			BigEndian(b, 0, data.Length);
-			for (int i = 0; i < 4; i++) b[4 + i] = (byte)type[i];
-			data.CopyTo(b, 8);
-			uint crc = 0xFFFFFFFF;
-			for (int i = 4; i < 8 + data.Length; i++)
-			{
-				crc ^= b[i];
-				for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
-			}
-			BigEndian(b, 8 + data.Length, (int)~crc);
-			s.Write(b, 0, b.Length);
-		}
+		/// <summary>The blank (black) picture's pixels, three bytes each: nothing is drawn, so there is no image to encode.</summary>
+		public byte[] EncodeToPNG() { return new byte[width * height * 3]; }
 	}
 
 	public sealed class WWWForm
@@ -334,7 +284,6 @@ namespace UnityEngine
 
 		public bool isDone { get { return true; } }
 		public string error { get; private set; }
-		public string text { get { return ""; } }
 	}
 
 	public sealed class WaitForEndOfFrame { }

@@ -42,8 +42,6 @@ namespace UnityEngine
 
 		public static void RegisterPrefab(string path, Func<GameObject> build) { prefabs[path] = build; }
 
-		public static IEnumerable<GameObject> AllObjects { get { return Snapshot(); } }
-
 		internal static GameObject[] Snapshot() { return world.ToArray(); }
 
 		internal static void Add(GameObject go)
@@ -235,7 +233,6 @@ namespace UnityEngine
 			if (pendingAsync != null && pendingAsync.allowSceneActivation)
 			{
 				pendingLevel = pendingAsync.levelName;
-				pendingAsync.isDone = true;
 				pendingAsync = null;
 			}
 			if (pendingLevel != null) LoadLevel(pendingLevel);
@@ -382,7 +379,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum KeyCode { None = 0, Escape = 27 }
+	public enum KeyCode { Escape = 27 }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
@@ -401,7 +398,6 @@ namespace UnityEngine
 
 		public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
 		public static int touchCount { get { return current.Count; } }
-		public static Touch[] touches { get { return current.ToArray(); } }
 		public static Touch GetTouch(int index) { return current[index]; }
 
 		internal static void Queue(int id, Vector2 p, TouchPhase phase) { queued.Add(new Touch { fingerId = id, position = p, phase = phase }); }

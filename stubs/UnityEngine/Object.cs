@@ -42,11 +42,6 @@ namespace UnityEngine
 			return clone;
 		}
 
-		public static Object Instantiate(Object original)
-		{
-			return Instantiate(original, Vector3.zero, Quaternion.identity);
-		}
-
 		public static void Destroy(Object obj, float t = 0f) { Engine.ScheduleDestroy(obj, t); }
 
 		public static void DontDestroyOnLoad(Object obj)
@@ -79,8 +74,6 @@ namespace UnityEngine
 		internal bool active = true;
 		internal bool keepOnLoad;
 		internal Func<GameObject> prefabBuild;
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name)
 		{
@@ -134,19 +127,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 
-		public T GetComponentInChildren<T>() where T : Component
-		{
-			if (!activeInHierarchy) return null;
-			T own = GetComponent<T>();
-			if (own) return own;
-			foreach (Transform child in transform)
-			{
-				T found = child.gameObject.GetComponentInChildren<T>();
-				if (found) return found;
-			}
-			return null;
-		}
-
 		/// <summary>Finds an active object by name, or by a path from a root ("A/B").</summary>
 		public static GameObject Find(string name)
 		{
@@ -188,9 +168,6 @@ namespace UnityEngine
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-		public T GetComponentInChildren<T>() where T : Component { return gameObject.GetComponentInChildren<T>(); }
-		public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
 		public Rigidbody2D rigidbody2D { get { return gameObject.rigidbody2D; } }
 		public AudioSource audio { get { return gameObject.audio; } }
 		public Collider collider { get { return gameObject.collider; } }
@@ -272,11 +249,7 @@ namespace UnityEngine
 			parentTransform = null;
 		}
 
-		internal List<Transform> Children { get { return children; } }
-
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		public Vector3 lossyScale { get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); } }
