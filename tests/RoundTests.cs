@@ -102,6 +102,7 @@ public class RoundTests : GameTest
 		Assert.Null(Find("GameOverPanel"));
 		Engine.RunSeconds(50.1f);
 		Assert.True(Gc.levelEnd);
+		Assert.True(Timer.fTargetRatio <= 0);
 		Assert.Equal("Distance: " + (int)Gc.fDistance + " m", Text("GameOverPanel/GotDistance"));
 		Engine.Frame();
 		Assert.Equal(0f, Player.rigidbody2D.velocity.x);
