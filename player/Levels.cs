@@ -202,10 +202,10 @@ public static class Levels
 			pc.backgrounds.Add(bg.transform);
 		}
 
-		// the level's end, its near edge 280 units out: a 60 s round with the Airboat (5 a second, 300
-		// units) reaches it, while the Jon Boat (3 a second, about 240 units in its longest rounds with
-		// their time bonuses) ends by the timer before it
-		GameObject end = Make.Obj("LevelEnd", null, new Vector3(300, 0, 0));
+		// the level's end, far out: hits give time back, so a well-played round sails on past a mile
+		// and a score of 150,000, which one run's achievements ask for, and only a round kept going
+		// long enough ends here rather than by its timer
+		GameObject end = Make.Obj("LevelEnd", null, new Vector3(10000, 0, 0));
 		end.AddComponent<LevelEndScript>();
 		Make.Circle(end, 20f, true);
 	}
