@@ -122,7 +122,11 @@ public class RoundTests : GameTest
 			Engine.RunSeconds(1f);
 		}
 		Assert.True(Gc.levelEnd);
-		Assert.True(Timer.fTargetRatio > 0);
+		float fRatio = Timer.fTargetRatio;
+		Engine.Frame();
+		Assert.True(fRatio > 0);
+		Assert.Equal(fRatio, Timer.fTargetRatio);
+		Assert.Equal(0f, Player.rigidbody2D.velocity.x);
 		Assert.Equal("Distance: " + (int)Gc.fDistance + " m", Text("GameOverPanel/GotDistance"));
 		Tap("ReturnToBaitShop");
 		Assert.Equal("BaitShop", Application.loadedLevelName);
@@ -302,14 +306,6 @@ public class RoundTests : GameTest
 			bCoinSplash |= Find("CoinSplashPrefab(Clone)");
 		Assert.True(bCoinSplash);
 		Assert.False(popup);
-
-		Find("LevelEnd").transform.position = Player.position;
-		Engine.Frame();
-		Assert.True(Gc.levelEnd);
-		float fRatio = Timer.fTargetRatio;
-		Engine.Frame();
-		Assert.Equal(0f, Player.rigidbody2D.velocity.x);
-		Assert.Equal(fRatio, Timer.fTargetRatio);
 	}
 
 	[Fact]
