@@ -51,7 +51,7 @@ public class SliderScript : MonoBehaviour {
 				ThumbTransform.localPosition = vClamp;
 	
 				// Store value based on slider position
-				fValue =  Utility.Blend( ThumbTransform.localPosition.y, fMinPos, fMaxPos );
+				fValue =  Utility.RatioInRange( ThumbTransform.localPosition.y, fMinPos, fMaxPos );
 			}
 			else
 			{
@@ -70,7 +70,10 @@ public class SliderScript : MonoBehaviour {
 		{
 			// User is outside the slider. Set thumb to fValue
 			Vector3 vPos = ThumbTransform.localPosition;
-			vPos.x = Utility.Blend( fValue, fMinPos, fMaxPos );
+			if(bVerticalSlider)
+				vPos.y = Utility.Blend( fValue, fMinPos, fMaxPos );
+			else
+				vPos.x = Utility.Blend( fValue, fMinPos, fMaxPos );
 			ThumbTransform.localPosition = vPos;
 		}
 }

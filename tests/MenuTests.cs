@@ -100,6 +100,16 @@ public class MenuTests : GameTest
 		Assert.Equal(1f, SaveData.GetFloat("SoundEffectsVolume"), 3);
 		Assert.Equal(0.5f, SaveData.GetFloat("MusicVolume"), 3);
 		Assert.Equal(0.5f, Shop.audioSource.volume, 3);
+
+		// a vertical slider reads its thumb's y as 0 to 1 and keeps the thumb there
+		Tap("Options");
+		Transform music = Find("MusicSlider").transform;
+		music.GetComponent<SliderScript>().bVerticalSlider = true;
+		Program.Drag(At(music), Camera.main.WorldToScreenPoint(music.TransformPoint(new Vector3(0, 0.6f, 0))));
+		Assert.Equal(0.75f, SoundControllerScript.Instance.musicVolume, 3);
+		Vector3 vThumb = music.Find("Thumb").localPosition;
+		Assert.Equal(0f, vThumb.x, 3);
+		Assert.Equal(0.6f, vThumb.y, 3);
 	}
 
 	[Fact]
