@@ -69,7 +69,7 @@ public class FishControllerScript : MonoBehaviour
 
         //if kamikazi fish
 
-        if(kamiKaziFish)
+        if(kamiKaziFish && !deadFish)
         {
             //if the fish has hit it's peak of the jump
             if(rigidbody2D.velocity.y <= 1.0f)
@@ -85,7 +85,8 @@ public class FishControllerScript : MonoBehaviour
         }
 
 
-        // deadFish makes this fire only once, so a fish is counted as missed a single time.
+        // deadFish makes this fire only once, so a fish is counted as missed a single time, and
+        // never for a fish that has been shot.
         if (transform.position.y < -4 && !deadFish)
         {
             deadFish = true;
@@ -138,6 +139,7 @@ public class FishControllerScript : MonoBehaviour
             // Disabling the collider stops later arrows or the character from registering a fish
             // that has already been scored.
             collider2D.enabled = false;
+            deadFish = true;
             Vector2 sp = new Vector2(scoreTarget.transform.position.x, scoreTarget.transform.position.y);
             Vector2 fp = new Vector2(transform.position.x, transform.position.y);
             Vector2 forceDirection = sp - fp;
