@@ -382,11 +382,6 @@ public class HUDScript : MonoBehaviour
 		byte[] screenshot = tex.EncodeToPNG();
 		Destroy(tex);
 
-		ShareSucceededPanel.gameObject.SetActive(true);
-		Invoker.InvokeDelayed(()=> {
-			ShareSucceededPanel.gameObject.SetActive(false);
-		},3.0f);
-
 		var wwwForm = new WWWForm();
 		wwwForm.AddField("message", "Check out these scores!!!");
 		wwwForm.AddBinaryData("source", screenshot, "screenShot.png", "image/png");
@@ -396,6 +391,10 @@ public class HUDScript : MonoBehaviour
 
 		if(string.IsNullOrEmpty(www.error)){
 			Debug.Log("Picture posted to facebook");
+			ShareSucceededPanel.gameObject.SetActive(true);
+			Invoker.InvokeDelayed(()=> {
+				ShareSucceededPanel.gameObject.SetActive(false);
+			},3.0f);
 		}else {
 			Debug.LogError(www.error);
 		}

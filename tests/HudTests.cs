@@ -146,16 +146,14 @@ public class HudTests : GameTest
 
 	// the sign-in goes through the Facebook that the project's IOSFacebookLoader hands FB.Init
 	[Fact]
-	public void FacebookShareSignsInShowsTheSharePanelAndLogsTheNetworkError()
+	public void FacebookShareSignsInPostsAndLogsTheNetworkErrorWithoutTheSharedPanel()
 	{
 		Load("Beginner");
 		EndRound();
 		Tap("FacebookShare");
 		Engine.RunFrames(2);
 		Assert.True(FB.IsLoggedIn);
-		Assert.NotNull(Find("ShareSucceededPanel"));
 		Assert.Contains(Engine.Log, l => l.StartsWith("Error: ") && l.Contains("graph.facebook.com/me/photos"));
-		Engine.RunSeconds(3.1f);
 		Assert.Null(Find("ShareSucceededPanel"));
 	}
 
