@@ -224,7 +224,7 @@ public class ArrowScript : MonoBehaviour {
         GrenadeExplosion.transform.parent = null;
 
         GameObject go = Instantiate(Resources.Load("Prefabs/PlaySound"), transform.position, transform.rotation) as GameObject;
-        int roll = Random.Range(1, 2);
+        int roll = Random.Range(1, 3);
         // Underwater blasts use a pitch of 0.2 to 0.3, blasts in the air 0.4 to 0.8.
         if (underWater)
         {
