@@ -92,73 +92,73 @@ public class AchievementMenuScript : MonoBehaviour
 	{
 		Debug.Log("Achievements Load");
 
-		AchievementNoviceFisherman.SetText("Novice Fisherman", "Shoot 50 karp");
 		int iPercentageComplete = SaveData.GetInt("achievement_grp.novice_fisherman_0128");
 		AchievementNoviceFisherman.SetAchievementRatio(iPercentageComplete * 0.01f);
+		AchievementNoviceFisherman.SetText("Novice Fisherman", "Shoot 50 karp");
 		Debug.Log(iPercentageComplete);
 
-		AchievementKarpKiller.SetText("Karp Killer", "Shoot 1000 karp");
 		iPercentageComplete = SaveData.GetInt("achievement_grp.karp_killer_0128");
 		AchievementKarpKiller.SetAchievementRatio(iPercentageComplete * 0.01f);
+		AchievementKarpKiller.SetText("Karp Killer", "Shoot 1000 karp");
 
-		AchievementKarpSlayer.SetText("Karp Slayer", "Shoot 5000 karp");
 		iPercentageComplete = SaveData.GetInt("achievement_grp.karp_slayer_0128");
 		AchievementKarpSlayer.SetAchievementRatio(iPercentageComplete * 0.01f);
+		AchievementKarpSlayer.SetText("Karp Slayer", "Shoot 5000 karp");
 
-		AchievementDeadEye.SetText("Dead Eye", "Shoot a karp 20+ meters away");
 		iPercentageComplete = SaveData.GetInt("achievement_grp.dead_eye_0128");
 		AchievementDeadEye.SetAchievementRatio(iPercentageComplete * 0.01f);
+		AchievementDeadEye.SetText("Dead Eye", "Shoot a karp 20+ meters away");
 
-		AchievementLuckyShot.SetText("Lucky Shot", "Shoot a karp under the water");
 		iPercentageComplete = SaveData.GetInt("achievement_grp.lucky_shot_0128");
 		AchievementLuckyShot.SetAchievementRatio(iPercentageComplete * 0.01f);
+		AchievementLuckyShot.SetText("Lucky Shot", "Shoot a karp under the water");
 
-		AchievementShishKabob.SetText("Shish Kabob", "Shoot 5 karp with one shot");
 		iPercentageComplete = SaveData.GetInt("achievement_grp.shish_kabob_0128");
 		AchievementShishKabob.SetAchievementRatio(iPercentageComplete * 0.01f);
+		AchievementShishKabob.SetText("Shish Kabob", "Shoot 5 karp with one shot");
 
-		AchievementHeatingUp.SetText("Heating Up", "Shoot 25 karp without missing");
 		iPercentageComplete = SaveData.GetInt("achievement_grp.heating_up_0128");
 		AchievementHeatingUp.SetAchievementRatio(iPercentageComplete * 0.01f);
+		AchievementHeatingUp.SetText("Heating Up", "Shoot 25 karp without missing");
 
-		AchievementOnFire.SetText("On Fire", "Shoot 50 karp without missing");
 		iPercentageComplete = SaveData.GetInt("achievement_grp.on_fire_0128");
 		AchievementOnFire.SetAchievementRatio(iPercentageComplete * 0.01f);
+		AchievementOnFire.SetText("On Fire", "Shoot 50 karp without missing");
 
-		AchievementFiveHundredMeters.SetText("500m", "Travel 500 meters");
 		iPercentageComplete = SaveData.GetInt("achievement_grp.500_m_0128");
 		AchievementFiveHundredMeters.SetAchievementRatio(iPercentageComplete * 0.01f);
+		AchievementFiveHundredMeters.SetText("500m", "Travel 500 meters");
 
-		AchievementOneMile.SetText("Going the Extra Mile", "Travel 1609 meters");
 		iPercentageComplete = SaveData.GetInt("achievement_grp.going_the_mile_0128");
 		AchievementOneMile.SetAchievementRatio(iPercentageComplete * 0.01f);
+		AchievementOneMile.SetText("Going the Extra Mile", "Travel 1609 meters");
 
-		AchievementFiveThousandMeters.SetText("Going the Distance", "Travel 10,000 meters");
 		iPercentageComplete = SaveData.GetInt("achievement_grp.going_the_distance_0128");
 		AchievementFiveThousandMeters.SetAchievementRatio(iPercentageComplete * 0.01f);
+		AchievementFiveThousandMeters.SetText("Going the Distance", "Travel 10,000 meters");
 
-		AchievementOverAchiever.SetText("Over Achiever", "Score 150,000 points in a single game");
 		iPercentageComplete = SaveData.GetInt("achievement_grp.over_achiever_0128");
 		AchievementOverAchiever.SetAchievementRatio(iPercentageComplete * 0.01f);
+		AchievementOverAchiever.SetText("Over Achiever", "Score 150,000 points in a single game");
 
-		AchievementThreeHourTour.SetText("Three Hour Tour", "Play Kamikaze Karp for 3+ hours");
 		iPercentageComplete = SaveData.GetInt("achievement_grp.three_hour_tour_0128");
 		AchievementThreeHourTour.SetAchievementRatio(iPercentageComplete * 0.01f);
+		AchievementThreeHourTour.SetText("Three Hour Tour", "Play Kamikaze Karp for 3+ hours");
 
-		AchievementMarathonAngler.SetText("Marathon Angler", "Travel 42,194.988 meters");
 		iPercentageComplete = SaveData.GetInt("achievement_grp.marathon_angler_0128");
 		AchievementMarathonAngler.SetAchievementRatio(iPercentageComplete * 0.01f);
+		AchievementMarathonAngler.SetText("Marathon Angler", "Travel 42,194.988 meters");
 
-		AchievementShotsMissed.SetText("Poor Aim", "Miss 25 shots in a single game");
 		iPercentageComplete = SaveData.GetInt("achievement_grp.shots_missed_0128");
 		AchievementShotsMissed.SetAchievementRatio(iPercentageComplete * 0.01f);
+		AchievementShotsMissed.SetText("Poor Aim", "Miss 25 shots in a single game");
 
-		AchievementPocktFullofChange.SetText("Pocket Full of Change", "Collect 200 coins in a single game");
 		iPercentageComplete = SaveData.GetInt("achievement_grp.pocket_full_of_change_0128");
 		AchievementPocktFullofChange.SetAchievementRatio(iPercentageComplete * 0.01f);
+		AchievementPocktFullofChange.SetText("Pocket Full of Change", "Collect 200 coins in a single game");
 
-		AchievementMoneyBags.SetText("Money Bags", "Collect 3000 coins in a single game");
 		iPercentageComplete = SaveData.GetInt("achievement_grp.money_bags_0128");
 		AchievementMoneyBags.SetAchievementRatio(iPercentageComplete * 0.01f);
+		AchievementMoneyBags.SetText("Money Bags", "Collect 3000 coins in a single game");
 	}
 }
