@@ -160,7 +160,7 @@ public class StatsManager
 	        // Kill 1000 fish (100%)
             ReportAchievement("grp.karp_killer_0128", iStatCarpShot * 0.1f, "Karp Killer", 1);
 
-			// Karp Slayer 50,000 carp killed (100%)
+			// Karp Slayer 5,000 carp killed (100%)
 			ReportAchievement("grp.karp_slayer_0128", iStatCarpShot * 0.02f, "Karp Slayer", 1);
 
 			// Report Total Carp Killed to Leaderboards
@@ -243,14 +243,14 @@ public class StatsManager
     public static void OnFire(int karpShotInARow)
     {  
 	    // On Fire
-    	// 10 in a row
+    	// 50 in a row
 		ReportAchievement("grp.on_fire_0128", karpShotInARow * 2, "On Fire", 2);
     }
     
     public static void HeatingUp(int karpShotInARow)
     {  
 	    // Heating Up
-    	// 5 in a row
+    	// 25 in a row
 		ReportAchievement("grp.heating_up_0128", karpShotInARow * 4, "Heating Up", 2);
     }
     
