@@ -11,9 +11,9 @@ public class MenuTests : GameTest
 
 	static BaitShopScript Shop { get { return BaitShopScript.Instance; } }
 
-	static Vector2 At(Transform t, float x = 0f)
+	static Vector2 At(Transform t, float x = 0f, float y = 0f)
 	{
-		return Camera.main.WorldToScreenPoint(t.TransformPoint(new Vector3(x, 0, 0)));
+		return Camera.main.WorldToScreenPoint(t.TransformPoint(new Vector3(x, y, 0)));
 	}
 
 	static void Slide(string slider, float x0, float x1)
@@ -105,7 +105,7 @@ public class MenuTests : GameTest
 		Tap("Options");
 		Transform music = Find("MusicSlider").transform;
 		music.GetComponent<SliderScript>().bVerticalSlider = true;
-		Program.Drag(At(music), Camera.main.WorldToScreenPoint(music.TransformPoint(new Vector3(0, 0.6f, 0))));
+		Program.Drag(At(music), At(music, 0, 0.6f));
 		Assert.Equal(0.75f, SoundControllerScript.Instance.musicVolume, 3);
 		Vector3 vThumb = music.Find("Thumb").localPosition;
 		Assert.Equal(0f, vThumb.x, 3);
