@@ -160,7 +160,7 @@ public class BaitShopScript : MonoBehaviour
 		totalFishText = TotalFishTextMesh.text;
 		totalTimeText = TotalTimeTextMesh.text;
 
-		if( StatsManager.HighestFishKilledInSingleRoundSingleRound == 0)
+		if( StatsManager.HighestFishKilledInSingleRound == 0)
 		{
 			GotFishTextMesh.text = string.Format(fishText, 0);
 			GotCoinsTextMesh.text = string.Format(coinsText, 0);
@@ -170,7 +170,7 @@ public class BaitShopScript : MonoBehaviour
 		}
 		else
 		{
-			GotFishTextMesh.text = string.Format(fishText, StatsManager.HighestFishKilledInSingleRoundSingleRound);
+			GotFishTextMesh.text = string.Format(fishText, StatsManager.HighestFishKilledInSingleRound);
 			GotCoinsTextMesh.text = string.Format(coinsText, StatsManager.HighestCoinsEarnedInSingleRound);
 			GotDistanceTextMesh.text = string.Format(distanceText, StatsManager.HighestDistanceTraveledInSingleRound);
 			GotScoreTextMesh.text = string.Format(scoreText, StatsManager.HighestScoreInSingleRound);

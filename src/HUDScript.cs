@@ -114,14 +114,14 @@ public class HUDScript : MonoBehaviour
 		GotDistanceText.text = string.Format(distanceText, (int)GameControllerScript.Instance.fDistance);
 		GotScoreText.text = string.Format(scoreText, (int)GameControllerScript.Instance.fScore);
 
-		int iHighestFish = StatsManager.HighestFishKilledInSingleRoundSingleRound;
+		int iHighestFish = StatsManager.HighestFishKilledInSingleRound;
 
 		if (iHighestFish == 0) {
-			StatsManager.HighestFishKilledInSingleRoundSingleRound = iFishKilled;
+			StatsManager.HighestFishKilledInSingleRound = iFishKilled;
 		}
 		else if (iFishKilled > iHighestFish) {
 			FishRecordStamp.SetActive(true);
-			StatsManager.HighestFishKilledInSingleRoundSingleRound = iFishKilled;
+			StatsManager.HighestFishKilledInSingleRound = iFishKilled;
 		}
 
 		int iHighestCoins = StatsManager.HighestCoinsEarnedInSingleRound;

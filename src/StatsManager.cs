@@ -123,14 +123,14 @@ public class StatsManager
 	
 	private static void ReportAchievement(string achievementId, float fPercentage, string description, int iReportEveryNPercent) 
 	{	
-		int iAchievmentProgress = SaveData.GetInt("achievement_" + achievementId);
-		bool achievmentWasCompleted = iAchievmentProgress >= 100;
+		int iAchievementProgress = SaveData.GetInt("achievement_" + achievementId);
+		bool achievementWasCompleted = iAchievementProgress >= 100;
 		
-		if (!achievmentWasCompleted) 
+		if (!achievementWasCompleted) 
 		{
 			int iReportPercentage = (int) (fPercentage / iReportEveryNPercent);
 			iReportPercentage *= iReportEveryNPercent;
-			if(iReportPercentage > iAchievmentProgress)
+			if(iReportPercentage > iAchievementProgress)
 			{
 				Debug.Log("Reporting Achievement: achievement_" + achievementId + " " + iReportPercentage + "%");
 				
@@ -275,7 +275,7 @@ public class StatsManager
         set { SaveData.SetInt(HighestDistanceTraveledInSingleRoundPrefString, value); }
     }
 
-    public static int HighestFishKilledInSingleRoundSingleRound
+    public static int HighestFishKilledInSingleRound
     {
         get { return SaveData.GetInt(HighestFishKilledInSingleRoundPrefString); }
         set { SaveData.SetInt(HighestFishKilledInSingleRoundPrefString, value); }

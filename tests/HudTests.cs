@@ -211,7 +211,7 @@ public class HudTests : GameTest
 	{
 		Round(1, 2);
 		Assert.Equal(0, Stamps());
-		Assert.Equal(2, StatsManager.HighestFishKilledInSingleRoundSingleRound);
+		Assert.Equal(2, StatsManager.HighestFishKilledInSingleRound);
 		int iBest = StatsManager.HighestScoreInSingleRound;
 		Assert.True(iBest > 0);
 		Round(2, 3);

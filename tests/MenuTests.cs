@@ -25,7 +25,7 @@ public class MenuTests : GameTest
 	[Fact]
 	public void PersonalBestPanelShowsRoundBestsAndTotals()
 	{
-		StatsManager.HighestFishKilledInSingleRoundSingleRound = 12;
+		StatsManager.HighestFishKilledInSingleRound = 12;
 		StatsManager.HighestCoinsEarnedInSingleRound = 340;
 		StatsManager.HighestDistanceTraveledInSingleRound = 456;
 		StatsManager.HighestScoreInSingleRound = 7890;
