@@ -125,7 +125,7 @@ public class GameControllerScript : MonoBehaviour
 		
 		if(fFrenzyTime > 0f)
 		{
-			boatController.audio.pitch = 1.6f;;
+			boatController.audio.pitch = 1.6f;
 		}
 		else
 		{
@@ -236,25 +236,25 @@ public class GameControllerScript : MonoBehaviour
 			// Spawn
 			Quaternion rotation = player.transform.rotation;
 			
-			int fRandomFishType = UnityEngine.Random.Range(1,101);
+			int iRandomFishType = UnityEngine.Random.Range(1,101);
 			fishInstances.Clear();
 			
-			if(fRandomFishType >= 1 && fRandomFishType <= 18)
+			if(iRandomFishType >= 1 && iRandomFishType <= 18)
 				fishInstances.Add(Instantiate(Resources.Load("Prefabs/Fish/BigheadKarpPrefab"), position, rotation) as GameObject);
 			else
-			if(fRandomFishType >= 19 && fRandomFishType <= 36)
+			if(iRandomFishType >= 19 && iRandomFishType <= 36)
 				fishInstances.Add(Instantiate(Resources.Load("Prefabs/Fish/BigheadSmallKarpPrefab"), position, rotation) as GameObject);
 			else
-			if(fRandomFishType >= 37 && fRandomFishType <= 54)
+			if(iRandomFishType >= 37 && iRandomFishType <= 54)
 				fishInstances.Add(Instantiate(Resources.Load("Prefabs/Fish/SilverKarpPrefab"), position, rotation) as GameObject);
 			else
-			if(fRandomFishType >= 55 && fRandomFishType <= 72)
+			if(iRandomFishType >= 55 && iRandomFishType <= 72)
 				fishInstances.Add(Instantiate(Resources.Load("Prefabs/Fish/SilverSmallKarpPrefab"), position, rotation) as GameObject);
 			else
-			if(fRandomFishType >= 73 && fRandomFishType <= 79 && fFrenzyTime <= 0)
+			if(iRandomFishType >= 73 && iRandomFishType <= 79 && fFrenzyTime <= 0)
 				fishInstances.Add(Instantiate(Resources.Load("Prefabs/Fish/KamikazeKarpPrefab"), position, rotation) as GameObject);
 			else
-			if(fRandomFishType >= 80 && fRandomFishType <= 86)
+			if(iRandomFishType >= 80 && iRandomFishType <= 86)
 			{
 				position.x = boat.transform.position.x - 7;
 				int randomFormation = UnityEngine.Random.Range(1, 5);
@@ -291,7 +291,7 @@ public class GameControllerScript : MonoBehaviour
 				}
 			}
 			else
-			if(fRandomFishType >= 87 && fRandomFishType <= 100)
+			if(iRandomFishType >= 87 && iRandomFishType <= 100)
 			{
 				return;
 			}
@@ -357,15 +357,15 @@ public class GameControllerScript : MonoBehaviour
 			position = boat.transform.position - position;
 			
 			// Type of powerup
-			int fRandomPowerupType = UnityEngine.Random.Range(1, 4);
+			int iRandomPowerupType = UnityEngine.Random.Range(1, 4);
 			
-			if(fRandomPowerupType == 1)
+			if(iRandomPowerupType == 1)
 				Instantiate(Resources.Load("Prefabs/Powerups/FrenzyPrefab"), position, Quaternion.identity);
 			else
-			if(fRandomPowerupType == 2)
+			if(iRandomPowerupType == 2)
 				Instantiate(Resources.Load("Prefabs/Powerups/TimeBoostPrefab"), position, Quaternion.identity);
 			else
-			if(fRandomPowerupType == 3)
+			if(iRandomPowerupType == 3)
 				Instantiate(Resources.Load("Prefabs/Powerups/CoinsRewardPrefab"), position, Quaternion.identity);
 		}
 	}
