@@ -180,18 +180,17 @@ public class BaitShopScript : MonoBehaviour
 		TotalFishTextMesh.text = string.Format(totalFishText, StatsManager.GetTotalFishKilled);
 
 		TimeSpan t = TimeSpan.FromSeconds(StatsManager.GetTotalTimePlayed);
-		string answer = string.Format("{0:D2} Days {1:D2}:{2:D2}:{3:D2}", t.Days, t.Hours, t.Minutes, t.Seconds);
-		TotalTimeTextMesh.text = answer;
+		TotalTimeTextMesh.text = string.Format("{0:D2} Days {1:D2}:{2:D2}:{3:D2}", t.Days, t.Hours, t.Minutes, t.Seconds);
 	}
 
 	void EnterBaitShop(MenuButtonScript sender)
 	{
-		(BaitShopInterior as Transform).gameObject.SetActive(true);
+		BaitShopInterior.gameObject.SetActive(true);
 	}
 
 	void ExitBaitShop(MenuButtonScript sender)
 	{
-		(BaitShopInterior as Transform).gameObject.SetActive(false);
+		BaitShopInterior.gameObject.SetActive(false);
 	}
 
 	void CloseLoginToGameCenterPrompt(MenuButtonScript sender)
