@@ -133,7 +133,7 @@ public class WeaponController : MonoBehaviour {
 				//fMaximumDraw = extent of draw - don't change
 				 
 				//input from the IOS touch event but this could be a kinect event or keyboard
-				fCurrentAngle *= 0.017453292f;
+				fCurrentAngle *= Mathf.Deg2Rad;
 				float angle = fCurrentAngle + 0.1f;
 				vForce = new Vector2(-Mathf.Cos (angle),Mathf.Sin (angle));
 				
@@ -155,18 +155,18 @@ public class WeaponController : MonoBehaviour {
 			//create a new arrow to fire to start flying and rotate it to face the right direction
 			GameObject arrow = null;
 			Quaternion lookRotation = arrowPathScriptInstance.transform.rotation;
-			string strStackLevel = "Prefabs/Weapons/arrow" + iArrowStackLevel.ToString();
+			string strArrowPrefab = "Prefabs/Weapons/arrow" + iArrowStackLevel.ToString();
 			if(bGrenadeArrowLoaded)
 			{
 				// A loaded grenade replaces the normal arrow for one shot only, and the normal
 				// loading visual comes back.
-				strStackLevel = "Prefabs/Weapons/grenadeArrow";
+				strArrowPrefab = "Prefabs/Weapons/grenadeArrow";
 				bGrenadeArrowLoaded = false;
 				GrenadeArrowLoadingGameObject.SetActive(false);
 				ArrowLoadingGameObject.SetActive(true);
 			}
 
-			arrow = Instantiate(Resources.Load(strStackLevel), arrowPathScriptInstance.transform.position, lookRotation) as GameObject;
+			arrow = Instantiate(Resources.Load(strArrowPrefab), arrowPathScriptInstance.transform.position, lookRotation) as GameObject;
 			arrow.transform.right = vForce.normalized;
 			//put the weapons script on the arrow and start the attack script here
 			arrow.GetComponent<ArrowScript>().SetWeapon(gameObject);
