@@ -128,8 +128,7 @@ public class ArrowScript : MonoBehaviour {
             // its surface. The flag limits it to one splash per arrow.
             if (waterPlane.transform.InverseTransformPoint(transform.position).y <= 0)
             {
-                Vector3 position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
-                landSplash = Instantiate(Resources.Load("Prefabs/Fish/SplashPrefab"), position, transform.rotation) as GameObject;
+                landSplash = Instantiate(Resources.Load("Prefabs/Fish/SplashPrefab"), transform.position, transform.rotation) as GameObject;
                 animSplash = landSplash.GetComponent<Animator>();
                 animSplash.SetTrigger("LandSplash");
                 bSplashSpawned = true;
@@ -172,8 +171,7 @@ public class ArrowScript : MonoBehaviour {
             }
         }
 
-        FishControllerScript fish = null;
-        fish = other.transform.GetComponent<FishControllerScript>();
+        FishControllerScript fish = other.transform.GetComponent<FishControllerScript>();
         if (fish)
         {
             // Passing true scores the fish and disables its collider, so a piercing arrow cannot
@@ -207,8 +205,7 @@ public class ArrowScript : MonoBehaviour {
         }
         else
         {
-            PowerupScript powerup = null;
-            powerup = other.transform.GetComponent<PowerupScript>();
+            PowerupScript powerup = other.transform.GetComponent<PowerupScript>();
             if(powerup)
             {
                 atLeastOneKarpShotOrPowerUp = true;

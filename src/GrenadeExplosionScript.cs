@@ -27,8 +27,7 @@ public class GrenadeExplosionScript : MonoBehaviour
 	
 	void OnTriggerEnter2D(Collider2D other)
 	{
-		FishControllerScript fish = null;
-		fish = other.transform.GetComponent<FishControllerScript>();
+		FishControllerScript fish = other.transform.GetComponent<FishControllerScript>();
 		if(fish)
 		{
 			fish.KillFish (true);

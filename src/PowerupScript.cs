@@ -39,8 +39,7 @@ public class PowerupScript : MonoBehaviour {
 			if(pos.y >= 0)
 			{
 				// Instantiate splash
-				Vector3 position = new Vector3(this.transform.position.x, this.transform.position.y, this.transform.position.z);
-				jumpSplash = Instantiate(Resources.Load("Prefabs/Fish/SplashPrefab"), position, this.transform.rotation) as GameObject;
+				jumpSplash = Instantiate(Resources.Load("Prefabs/Fish/SplashPrefab"), this.transform.position, this.transform.rotation) as GameObject;
 				
 				animSplash = jumpSplash.GetComponent<Animator>();
 				animSplash.SetTrigger("JumpSplash");
@@ -56,8 +55,7 @@ public class PowerupScript : MonoBehaviour {
 			if(pos.y <= 0)
 			{
 				// Instantiate splash
-				Vector3 position = new Vector3(this.transform.position.x, this.transform.position.y, this.transform.position.z);
-				landSplash = Instantiate(Resources.Load("Prefabs/Fish/SplashPrefab"), position, this.transform.rotation) as GameObject;
+				landSplash = Instantiate(Resources.Load("Prefabs/Fish/SplashPrefab"), this.transform.position, this.transform.rotation) as GameObject;
 				
 				animSplash = landSplash.GetComponent<Animator>();
 				animSplash.SetTrigger("LandSplash");
@@ -69,9 +67,7 @@ public class PowerupScript : MonoBehaviour {
 	
 	void OnTriggerEnter2D( Collider2D other )
 	{	
-		ArrowScript arrow = null;
-		
-		arrow = other.transform.GetComponent<ArrowScript>();
+		ArrowScript arrow = other.transform.GetComponent<ArrowScript>();
 		
 		if( arrow )
 		{

@@ -42,8 +42,7 @@ public class SliderScript : MonoBehaviour {
 			ThumbTransform.position = screenPos;
 			
 			// make sure its in bounds.
-			Vector3 vClamp = new Vector3(0,0,0);
-			vClamp = ThumbTransform.localPosition;
+			Vector3 vClamp = ThumbTransform.localPosition;
 			
 			if(bVerticalSlider)
 			{
