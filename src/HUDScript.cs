@@ -310,7 +310,7 @@ public class HUDScript : MonoBehaviour
 	{
 		GameObject playSoundObj = Instantiate(Resources.Load(
 		                "Prefabs/PlaySound"), transform.position, transform.rotation) as GameObject;
-		int iRand = Random. Range(1,9);
+		int iRand = Random.Range(1,9);
 		playSoundObj.audio.clip = (AudioClip)Resources.Load("sounds/boo " + iRand, typeof(AudioClip));
 	}
 
@@ -408,11 +408,11 @@ public class HUDScript : MonoBehaviour
 		{
 			object obj;
 			var dict = Json.Deserialize(result.Text) as Dictionary<string, object>;
-			object tempForLoop = null;
+			object recipients = null;
 
-			if(dict.TryGetValue("to", out tempForLoop))
+			if(dict.TryGetValue("to", out recipients))
 			{
-				var lst =  (List<object>)tempForLoop;
+				var lst =  (List<object>)recipients;
 				string friends = string.Empty;
 				foreach(var x in lst)
 				{
