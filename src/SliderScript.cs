@@ -26,20 +26,20 @@ public class SliderScript : MonoBehaviour {
 		if(ButtonScript.GetPressed())
 		{
 			// User is setting value by dragging the thumb
-			Vector3 screenPos = Camera.main.ScreenToWorldPoint( ButtonScript.touchData.GetPosition() );
-			screenPos.z = ThumbTransform.position.z;
+			Vector3 vWorldPos = Camera.main.ScreenToWorldPoint( ButtonScript.touchData.GetPosition() );
+			vWorldPos.z = ThumbTransform.position.z;
 			
 			// don't move one way
 			if(bVerticalSlider)
 			{
-				screenPos.x = ThumbTransform.position.x;
+				vWorldPos.x = ThumbTransform.position.x;
 			}
 			else
 			{
-				screenPos.y = ThumbTransform.position.y;
+				vWorldPos.y = ThumbTransform.position.y;
 			}
 			
-			ThumbTransform.position = screenPos;
+			ThumbTransform.position = vWorldPos;
 			
 			// make sure its in bounds.
 			Vector3 vClamp = ThumbTransform.localPosition;
